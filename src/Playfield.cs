@@ -96,6 +96,7 @@ namespace GDIPac
         {
             this.picBoxHandle = picBoxHandle;
             LoadMapData();
+            OutputMapData();
             LoadImages();
             Reset();
         }

@@ -1,0 +1,35 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+//the game window: a picture box for the maze and a timer that runs the game
+namespace GDIPac
+{
+    public class MainForm : Form
+    {
+        private PictureBox pictureBox = new PictureBox();
+        private Timer timer = new Timer();
+        public Playfield playfield;
+
+        public MainForm()
+        {
+            Text = "GDIPac";
+            ClientSize = new Size(272, 256); //17 x 16 tiles of 16 pixels
+            FormBorderStyle = FormBorderStyle.FixedSingle;
+            pictureBox.Size = ClientSize;
+            Controls.Add(pictureBox);
+            playfield = new Playfield(pictureBox.Handle);
+            //the box paints through a back buffer that covers what is drawn on its handle meanwhile,
+            //so the maze is drawn once that painting is done
+            pictureBox.Paint += (sender, e) => BeginInvoke((MethodInvoker)playfield.DrawFull);
+            timer.Interval = 40;
+            timer.Tick += Timer_Tick;
+            timer.Start();
+        }
+
+        //one step of the game
+        public void Timer_Tick(object sender, EventArgs e)
+        {
+        }
+    }
+}
