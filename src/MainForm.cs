@@ -10,6 +10,7 @@ namespace GDIPac
         private PictureBox pictureBox = new PictureBox();
         private Timer timer = new Timer();
         public Playfield playfield;
+        public Pacman pacman;
 
         public MainForm()
         {
@@ -21,15 +22,36 @@ namespace GDIPac
             playfield = new Playfield(pictureBox.Handle);
             //the box paints through a back buffer that covers what is drawn on its handle meanwhile,
             //so the maze is drawn once that painting is done
+            pacman = new Pacman(playfield, pictureBox.Handle, 8, 12);
+            KeyDown += MainForm_KeyDown;
             pictureBox.Paint += (sender, e) => BeginInvoke((MethodInvoker)playfield.DrawFull);
             timer.Interval = 40;
             timer.Tick += Timer_Tick;
             timer.Start();
         }
 
+        public void MainForm_KeyDown(object sender, KeyEventArgs e)
+        {
+            //the keys in the order of Direction: North, South, East, West
+            int way = Array.IndexOf(new[] { Keys.Up, Keys.Down, Keys.Right, Keys.Left }, e.KeyCode);
+            if (way >= 0)
+                pacman.WantedDirection = (Direction)way;
+        }
+
         //one step of the game
         public void Timer_Tick(object sender, EventArgs e)
         {
+            pacman.Move();
+            pacman.Eat();
+            if (playfield.NumPellets == 0) //round won: the pellets come back
+                NewGame();
+        }
+
+        private void NewGame()
+        {
+            playfield.Reset();
+            playfield.DrawFull();
+            pacman.Reset();
         }
     }
 }
