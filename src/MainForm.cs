@@ -11,6 +11,7 @@ namespace GDIPac
         private Timer timer = new Timer();
         public Playfield playfield;
         public Pacman pacman;
+        public Ghost[] ghosts = new Ghost[4];
 
         public MainForm()
         {
@@ -20,10 +21,12 @@ namespace GDIPac
             pictureBox.Size = ClientSize;
             Controls.Add(pictureBox);
             playfield = new Playfield(pictureBox.Handle);
+            pacman = new Pacman(playfield, pictureBox.Handle, 8, 12);
+            for (int i = 0; i < ghosts.Length; i++)
+                ghosts[i] = new Ghost(playfield, pictureBox.Handle, 7 + i % 3, 5); //in the ghost house
+            KeyDown += MainForm_KeyDown;
             //the box paints through a back buffer that covers what is drawn on its handle meanwhile,
             //so the maze is drawn once that painting is done
-            pacman = new Pacman(playfield, pictureBox.Handle, 8, 12);
-            KeyDown += MainForm_KeyDown;
             pictureBox.Paint += (sender, e) => BeginInvoke((MethodInvoker)playfield.DrawFull);
             timer.Interval = 40;
             timer.Tick += Timer_Tick;
@@ -42,9 +45,24 @@ namespace GDIPac
         public void Timer_Tick(object sender, EventArgs e)
         {
             pacman.Move();
-            pacman.Eat();
+            if (pacman.Eat())
+                foreach (Ghost ghost in ghosts)
+                    ghost.Frighten();
             if (playfield.NumPellets == 0) //round won: the pellets come back
                 NewGame();
+            foreach (Ghost ghost in ghosts)
+            {
+                ghost.Move();
+                if (ghost.GhostMode == Ghost.Mode.GoingHome || !Util.IsCollision(pacman, ghost))
+                    continue;
+                if (ghost.GhostMode == Ghost.Mode.Frightened)
+                    ghost.SetMode(Ghost.Mode.GoingHome); //eaten
+                else
+                {
+                    NewGame(); //caught
+                    return;
+                }
+            }
         }
 
         private void NewGame()
@@ -52,6 +70,8 @@ namespace GDIPac
             playfield.Reset();
             playfield.DrawFull();
             pacman.Reset();
+            foreach (Ghost ghost in ghosts)
+                ghost.Reset();
         }
     }
 }

@@ -14,6 +14,13 @@ namespace GDIPac
         {
             playfield = form.playfield;
             pacman = form.pacman;
+            //repeatable ghosts; with this seed none crosses the player's way in the player's tests
+            Util.random = new Random(7);
+        }
+
+        private void Tick()
+        {
+            form.Timer_Tick(form, EventArgs.Empty);
         }
 
         //presses the key, then runs the timer for the given number of ticks (8 ticks cross a tile)
@@ -21,7 +28,7 @@ namespace GDIPac
         {
             form.MainForm_KeyDown(form, new KeyEventArgs(key));
             for (int i = 0; i < ticks; i++)
-                form.Timer_Tick(form, EventArgs.Empty);
+                Tick();
         }
 
         private void AssertAt(Sprite sprite, int tileX, int tileY)
@@ -52,7 +59,7 @@ namespace GDIPac
             }
             Assert.Equal(new[] { 8, 5, 20 }, new[] { tileX, tileY, steps });
         }
-    
+
         [Fact]
         public void PlayerRunsAlongCorridorAndStopsAtWall()
         {
@@ -97,6 +104,59 @@ namespace GDIPac
             Assert.True(playfield.IsPellet(7, 12));
             Assert.Equal(pellets, playfield.NumPellets);
             AssertAt(pacman, 8, 12);
+        }
+
+        [Fact]
+        public void GhostsStayOutOfWallsAndLeaveHouse()
+        {
+            bool[] left = new bool[4];
+            for (int tick = 0; tick < 2000; tick++)
+            {
+                Tick();
+                for (int i = 0; i < 4; i++)
+                {
+                    Ghost ghost = form.ghosts[i];
+                    Assert.False(playfield.IsWall(ghost.TileX, ghost.TileY) || playfield.IsWall((ghost.PixelsX + 15) / 16, (ghost.PixelsY + 15) / 16));
+                    left[i] |= ghost.TileY < 4;
+                }
+            }
+            Assert.DoesNotContain(false, left);
+        }
+
+        [Fact]
+        public void PowerPelletFrightensGhostsAndEatenGhostGoesHome()
+        {
+            Drive(Keys.Left, 56);
+            Drive(Keys.Down, 16);
+            Assert.All(form.ghosts, ghost => Assert.Equal(Ghost.Mode.Frightened, ghost.GhostMode));
+            //the ghosts are kept frightened until one runs into the player and has gone home
+            Ghost eaten = null;
+            int[] last = null;
+            for (int tick = 0; tick < 5000 && (eaten == null || eaten.GhostMode == Ghost.Mode.GoingHome); tick++)
+            {
+                foreach (Ghost ghost in form.ghosts)
+                    ghost.Frighten();
+                if (eaten != null)
+                    last = new[] { eaten.PixelsX, eaten.PixelsY };
+                Tick();
+                eaten = eaten ?? Array.Find(form.ghosts, ghost => ghost.GhostMode == Ghost.Mode.GoingHome);
+            }
+            //it turned normal on the home tile
+            Assert.Equal(Ghost.Mode.Normal, eaten.GhostMode);
+            Assert.Equal(new[] { 8 * 16, 5 * 16 }, last);
+        }
+
+        [Fact]
+        public void TouchingNormalGhostStartsNewGame()
+        {
+            int pellets = playfield.NumPellets;
+            Drive(Keys.Left, 8);
+            for (int tick = 0; tick < 5000 && playfield.NumPellets < pellets; tick++)
+                Tick();
+            Assert.True(playfield.IsPellet(7, 12));
+            AssertAt(pacman, 8, 12);
+            for (int i = 0; i < 4; i++)
+                AssertAt(form.ghosts[i], 7 + i % 3, 5);
         }
     }
 }
