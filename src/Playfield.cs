@@ -41,8 +41,7 @@ namespace GDIPac
         {
             /// <summary>
             /// The order of these members gives each tile its code, which must match the codes in
-            /// the map file, the image indexes and the numeric checks in IsWall, IsPellet and
-            /// IsPowerPellet.
+            /// the map file and the image indexes.
             /// </summary>
             empty,
             ghostDoor,
@@ -122,7 +121,7 @@ namespace GDIPac
                         // number, so it falls through to None.
                         uint n = (uint)inFile.Read();
                         // Values 0-4 cover every Direction member, None included.
-                        if (n <= 4)
+                        if (n <= (uint)Direction.None)
                             ghostReturnData[col, row] = (Direction)n;
                         else
                             ghostReturnData[col, row] = Direction.None;
@@ -141,7 +140,7 @@ namespace GDIPac
                 for (int row = 0; row < height; row++)
                 {
                     for (int col = 0; col < width; col++)
-                        if (playfieldInitData[col, row] == 0)
+                        if (playfieldInitData[col, row] == (int)Tile.empty)
                             outFile.Write("   ");
                         else if (playfieldInitData[col, row] < 10)
                             outFile.Write(" " + playfieldInitData[col, row].ToString() + " ");
@@ -226,11 +225,11 @@ namespace GDIPac
         {
             // Code 0 is the empty tile. The pellet count is not lowered here; the caller does that
             // through NumPellets.
-            playfieldData[x, y] = 0;
+            playfieldData[x, y] = (int)Tile.empty;
         }
         public bool IsWall(int x, int y)
         {
-            if (playfieldData[x, y] >= 2 && playfieldData[x, y] <= 16)
+            if (playfieldData[x, y] >= (int)Tile.wallSingle && playfieldData[x, y] <= (int)Tile.wallEWS)
                 return true;
             else
                 return false;
@@ -238,7 +237,7 @@ namespace GDIPac
 
         public bool IsGhostDoor(int x, int y)
         {
-            if (playfieldData[x, y] == 1)
+            if (playfieldData[x, y] == (int)Tile.ghostDoor)
                 return true;
             else
                 return false;
@@ -246,7 +245,7 @@ namespace GDIPac
 
         public bool IsPellet(int x, int y)
         {
-            if (playfieldData[x, y] == 17)
+            if (playfieldData[x, y] == (int)Tile.pellet)
                 return true;
             else
                 return false;
@@ -254,7 +253,7 @@ namespace GDIPac
 
         public bool IsPowerPellet(int x, int y)
         {
-            if (playfieldData[x, y] == 18)
+            if (playfieldData[x, y] == (int)Tile.powerPellet)
                 return true;
             else
                 return false;
